@@ -141,7 +141,7 @@ static class Program
     static void MainLevel()
     {
         var message = Obj("meaage");
-        message.AddComponent<Text>();
+        message.AddComponent<MiddleMessageText>().messagetext = message.AddComponent<Text>();
 
         var body = Obj("PLAYER", tag: "Player");
         var player = body.AddComponent<Player>();

@@ -127,9 +127,9 @@ public class ItemSetumei : MonoBehaviour {
 			Time.timeScale = 1;
 			audi.PlayOneShot(WarpSE);
 			PlayerStatus.Scenechange = true;
-			// Falls back to -39, 0 when no save position is stored.
-			PlayerStatus.PosiX = PreviewLabs.PlayerPrefs.GetFloat("SavePOSIX",-39);
-			PlayerStatus.PosiY = PreviewLabs.PlayerPrefs.GetFloat("SavePOSIY",0);
+			// Goes to the position SAVE stored, or -39, 0 when none is stored.
+			PlayerStatus.PosiX = PreviewLabs.PlayerPrefs.GetFloat("POSIX",-39);
+			PlayerStatus.PosiY = PreviewLabs.PlayerPrefs.GetFloat("POSIY",0);
 			fadeout.SetActive(true);
 			Invoke("A",1);
 		}

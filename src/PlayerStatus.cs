@@ -62,7 +62,7 @@ public class PlayerStatus : MonoBehaviour
             Dokutimer += Time.deltaTime;
             if(Dokutimer >= 2.5f)
             {
-                DOKUDAMAGE(2);
+                DOKUDAMAGE(-2);
                 d++;
                 Dokutimer = 0;
             }
@@ -149,7 +149,7 @@ public class PlayerStatus : MonoBehaviour
     }
     /// <summary>
     /// Full HP and MP and cleared effects are applied before writing, so the saved HP always equals
-    /// MaxHP. "SceneName" is not written here.
+    /// MaxHP. The level is written as "SceneName", which Load game and the warp item load.
     /// </summary>
     public void SAVE()
     {
@@ -171,6 +171,7 @@ public class PlayerStatus : MonoBehaviour
         PlayerPrefs.SetInt("Magic",SoubiMagic);
         PlayerPrefs.SetFloat("POSIX", PosiX);
         PlayerPrefs.SetFloat("POSIY",PosiY);
+        PlayerPrefs.SetString("SceneName", Application.loadedLevelName);
         PlayerPrefs.Flush();
     }
 }

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using CnControls;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -18,6 +20,12 @@ public abstract class SceneTest
         Player.AttackStop = Player.SceneChangeStop = Player.Slow = Player.Conran = false;
         Player.st = Player.ct = 0;
         Player.Rote = null;
+        PlayerStatus.Doku = PlayerStatus.Scenechange = Sword_Shield_Magic.Mahoton = false;
+        PlayerStatus.d = 0;
+        PlayerStatus.Level = PlayerStatus.Power = 1;
+        PlayerStatus.HP = PlayerStatus.MaxHP = PlayerStatus.MP = PlayerStatus.MaxMP = 20;
+        PlayerStatus.Exp = PlayerStatus.SoubiWeapon = PlayerStatus.SoubiMagic = 0;
+        PlayerStatus.PosiX = PlayerStatus.PosiY = 0;
     }
 }
 
@@ -31,19 +39,101 @@ public static class Lay
         return c;
     }
 
+    public static T At<T>(this T c, float x, float y) where T : Component
+    {
+        c.transform.position = new Vector3(x, y, 0);
+        return c;
+    }
+
+    public static T Child<T>(this Component parent, string name) where T : Component, new()
+    {
+        var c = Add<T>(name);
+        c.transform.position = parent.transform.position;
+        c.transform.parent = parent.transform;
+        return c;
+    }
+
+    public static GameObject Off(string name)
+    {
+        var g = new GameObject(name);
+        g.SetActive(false);
+        return g;
+    }
+
+    /// <summary>An inactive fade-out panel, alpha 0, as the scripts switch on.</summary>
+    public static FadeOut FadeOut()
+    {
+        var f = Add<FadeOut>("FadeOut", f => f.fadepanel = f.gameObject.AddComponent<Image>());
+        f.fadepanel.color = new Color(0, 0, 0, 0);
+        f.gameObject.SetActive(false);
+        return f;
+    }
+
+    public static AudioClip Clip(string name) => new AudioClip { name = name };
+    public static string[] Heard(AudioSource audi) => audi.Played.Select(c => c.name).ToArray();
+
+    /// <summary>A popup prefab: an object with a Text child.</summary>
+    public static GameObject Popup(string name)
+    {
+        var g = new GameObject(name);
+        Add<Text>("Text").transform.parent = g.transform;
+        return g;
+    }
+
+    /// <summary>The text of the first copy of a popup prefab.</summary>
+    public static string Popped(string name) => GameObject.Find(name + "(Clone)")?.GetComponentInChildren<Text>().text;
+
     public static Player Player(float speed = 1)
     {
         var p = Add<Player>("PLAYER", p => p.gameObject.tag = "Player");
         p.ani = p.gameObject.AddComponent<Animator>();
-        for (int i = 0; i < 4; i++)
-        {
-            p.Sword[i] = new GameObject("Sword" + i);
-            p.Sword[i].transform.parent = p.transform;
-        }
+        for (int i = 0; i < 4; i++) p.Sword[i] = p.Child<Transform>("Sword" + i).gameObject;
         p.SPEED = speed;
         p.audi = p.gameObject.AddComponent<AudioSource>();
+        p.GuardSE = Clip("guard");
         p.rigid = p.gameObject.AddComponent<Rigidbody2D>();
+        p.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
         return p;
+    }
+
+    public static PlayerStatus Status(Player p)
+    {
+        var s = p.gameObject.AddComponent<PlayerStatus>();
+        s.PlayerLifeBar = Add<Slider>("LifeBar");
+        s.PlayerMPBar = Add<Slider>("MPBar");
+        s.PlayerSp = p.gameObject.AddComponent<SpriteRenderer>();
+        s.audi = p.audi;
+        s.DamageSE = Clip("damage");
+        s.DokuDamageSE = Clip("poison");
+        s.DamageText = Popup("DamageText");
+        s.KaihukuText = Popup("KaihukuText");
+        s.LevelupText = Popup("LevelupText");
+        s.Cam = p.Child<Camera>("Camera").gameObject;
+        s.SoubiWeaponPower = new[] { 0, 2, 4 };
+        s.DeadPlayer = new GameObject("DeadPlayer");
+        s.Gameover = Off("Gameover");
+        return s;
+    }
+
+    public static Itemlist Items(Player p)
+    {
+        var items = p.gameObject.AddComponent<Itemlist>();
+        items.Items = new int[11];
+        items.Weapons = new int[13];
+        items.Magics = new int[5];
+        items.itemname = items.weaponname = items.Magicname = Enumerable.Range(0, 13).Select(i => "thing" + i).ToArray();
+        items.audi = p.audi;
+        items.GETSE = Clip("get");
+        items.MessageText = Message().gameObject;
+        items.PlayerCol = p.GetComponent<BoxCollider2D>();
+        return items;
+    }
+
+    public static Text Message()
+    {
+        var text = Add<Text>("meaage");
+        text.gameObject.AddComponent<MiddleMessageText>().messagetext = text;
+        return text;
     }
 
     public static SensitiveJoystick Joystick()
@@ -58,4 +148,12 @@ public static class Lay
 
     public static int State(Animator ani) => ani.GetCurrentAnimatorStateInfo(0).nameHash;
     public static int Hash(string state) => Animator.StringToHash("Base Layer." + state);
+
+    /// <summary>Seeds Random so that the next rolls the scripts make pass the check.</summary>
+    public static void Seed(Func<bool> rolls)
+    {
+        int seed = 0;
+        for (UnityEngine.Random.InitState(seed); !rolls(); UnityEngine.Random.InitState(++seed)) { }
+        UnityEngine.Random.InitState(seed);
+    }
 }
