@@ -13,9 +13,13 @@ using Xunit;
 /// </summary>
 public abstract class SceneTest
 {
+    /// <summary>The level that Application.LoadLevel was last asked for.</summary>
+    protected string loaded;
+
     protected SceneTest()
     {
         Host.Reset();
+        Host.LevelLoaded = level => loaded = level;
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid());
         Player.AttackStop = Player.SceneChangeStop = Player.Slow = Player.Conran = false;
         Player.st = Player.ct = 0;

@@ -8,10 +8,6 @@ using Prefs = PreviewLabs.PlayerPrefs;
 
 public class PlayerTests : SceneTest
 {
-    string loaded;
-
-    public PlayerTests() => Host.LevelLoaded = level => loaded = level;
-
     static New_Load_Game Title()
     {
         var t = Lay.Add<New_Load_Game>("Title");
@@ -31,6 +27,122 @@ public class PlayerTests : SceneTest
         PlayerStatus.MP, PlayerStatus.MaxMP, PlayerStatus.Exp, PlayerStatus.Power, PlayerStatus.SoubiWeapon, PlayerStatus.SoubiMagic, PlayerStatus.PosiX, PlayerStatus.PosiY);
 
     [Fact]
+    public void NewGameFadesWipesTheSaveSetsTheFirstStatsAndLoadsTheOpening()
+    {
+        Prefs.SetInt("ITEMS3", 4);
+        var title = Title();
+        var fadeIn = title.fadescript.fadepanel;
+        Host.Frame();
+        Assert.False(title.LoadButton.activeSelf);
+        Assert.True(title.fadescript.enabled);
+        Host.Run(1);
+        Assert.Equal(0.5f, fadeIn.color.a, 1);
+        Host.Run(0.65f);
+        Assert.True(fadeIn == null);
+
+        title.NewGame(false);
+        Assert.True(title.fadeout.activeSelf);
+        Assert.False(Prefs.HasKey("ITEMS3"));
+        Assert.Equal(1, Prefs.GetInt("WEAPONS1"));
+        Assert.Equal((1, 20, 20, 20, 20, 0, 3, 1, 0, -39f, 0f), Stats());
+        Host.Run(1);
+        Assert.Equal(1f, title.fadeout.GetComponent<Image>().color.a, 1);
+        Assert.Equal(0.6f, title.audi1.volume, 1);
+        Assert.Equal(0.6f, title.audi2.volume, 1);
+        Assert.False(title.load.activeSelf);
+        Host.Run(1);
+        Assert.True(title.load.activeSelf);
+        Assert.Null(loaded);
+        Host.Run(0.05f);
+        Assert.Equal(90, title.bar.value);
+        Assert.Equal("opening", loaded);
+    }
+
+    [Fact]
+    public void WithASaveTheLoadButtonShowsAndNewGameOnlyAsks()
+    {
+        Prefs.SetString("SceneName", "cave");
+        var title = Title();
+        Host.Frame();
+        Assert.True(title.LoadButton.activeSelf);
+        PlayerStatus.Level = 7;
+        title.NewGame(false);
+        Assert.True(title.YESNO.activeSelf);
+        Assert.False(title.fadeout.activeSelf);
+        Assert.Equal(7, PlayerStatus.Level);
+        Assert.True(Prefs.HasKey("SceneName"));
+        title.NewGame(true);
+        Assert.False(Prefs.HasKey("SceneName"));
+        Host.Run(2.1f);
+        Assert.Equal("opening", loaded);
+    }
+
+    [Fact]
+    public void LoadGameRestoresTheSavedStatsAndLoadsTheSavedLevel()
+    {
+        foreach (var (key, value) in new[] { ("LEVEL", 4), ("HP", 25), ("MaxHP", 29), ("MP", 21), ("MaxMP", 29), ("EXP", 50), ("Power", 9), ("Weapon", 2), ("Magic", 3) })
+            Prefs.SetInt(key, value);
+        Prefs.SetFloat("POSIX", 5.5f);
+        Prefs.SetFloat("POSIY", -2f);
+        Prefs.SetString("SceneName", "cave");
+        var title = Title();
+        Host.Frame();
+        title.LoadGame();
+        Assert.True(title.fadeout.activeSelf);
+        Assert.Equal((4, 25, 29, 21, 29, 50, 9, 2, 3, 5.5f, -2f), Stats());
+        Host.Run(1.9f);
+        Assert.Null(loaded);
+        Host.Run(0.2f);
+        Assert.Equal("cave", loaded);
+    }
+
+    [Fact]
+    public void LoadGameWithoutASaveGivesTheNewGameValues()
+    {
+        var title = Title();
+        Host.Frame();
+        title.LoadGame();
+        Assert.Equal((1, 20, 20, 20, 20, 0, 3, 1, 0, -39f, 0f), Stats());
+        Host.Run(2.1f);
+        Assert.Equal("opening", loaded);
+    }
+
+    [Fact]
+    public void OpeningFadesItsTextInThenLoadsMain()
+    {
+        var o = Lay.Add<opning>("Opening", o => { o.time = 1; o.change = true; });
+        o.te = o.gameObject.AddComponent<Text>();
+        o.te.color = new Color(1, 1, 1, 0);
+        o.fadeout = Lay.FadeOut().gameObject;
+        o.load = Lay.Off("Load");
+        o.bar = o.load.AddComponent<Slider>();
+        Host.Run(1.5f);
+        Assert.Equal(0.5f, o.te.color.a, 1);
+        Host.Run(1.55f);
+        Assert.True(o.fadeout.activeSelf);
+        Assert.False(o.load.activeSelf);
+        Host.Run(2);
+        Assert.True(o.load.activeSelf);
+        Host.Run(0.1f);
+        Assert.Equal("main", loaded);
+    }
+
+    [Fact]
+    public void TitleSoundPlaysAtTwoSecondsThenEverySix()
+    {
+        var t = Lay.Add<titleaudio>("TitleAudio", t => t.SE = Lay.Clip("se"));
+        t.audi = t.gameObject.AddComponent<AudioSource>();
+        Host.Run(1.95f);
+        Assert.Empty(t.audi.Played);
+        Host.Run(0.1f);
+        Assert.Single(t.audi.Played);
+        Host.Run(5.9f);
+        Assert.Single(t.audi.Played);
+        Host.Run(0.1f);
+        Assert.Equal(2, t.audi.Played.Count);
+    }
+
+    [Fact]
     public void JoystickDragWalksThePlayerAndFacesIt()
     {
         var player = Lay.Player(speed: 1);
@@ -44,6 +156,135 @@ public class PlayerTests : SceneTest
         Assert.False(player.Sword[1].activeSelf || player.Sword[2].activeSelf || player.Sword[3].activeSelf);
         Assert.Equal(Lay.Hash("r_idle"), Lay.State(player.ani));
         Assert.Equal(1, player.ani.GetFloat("Speed"));
+    }
+
+    [Fact]
+    public void WalkRules()
+    {
+        var player = Lay.Player(speed: 1);
+        var stick = Lay.Joystick();
+        Host.Frame();
+        Lay.Drag(stick, 1, 1);
+        Host.Run(1);
+        Assert.Equal(0.96f, player.transform.position.y, 3);
+        Assert.True(player.Sword[0].activeSelf);
+
+        Lay.Drag(stick, 0.2f, -1);
+        Host.Run(0.5f);
+        Assert.True(player.Sword[3].activeSelf && !player.Sword[0].activeSelf);
+        Assert.Equal(Lay.Hash("d_idle"), Lay.State(player.ani));
+
+        player.transform.position = Vector3.zero;
+        Player.Conran = true;
+        Lay.Drag(stick, -1, 0);
+        Host.Run(1);
+        Assert.Equal(1f, player.transform.position.x, 3);
+        Assert.True(player.Sword[1].activeSelf);
+        Host.Run(19.1f);
+        Assert.False(Player.Conran);
+
+        player.transform.position = Vector3.zero;
+        Player.Slow = true;
+        Host.Run(1);
+        Assert.Equal(-0.2f, player.transform.position.x, 1);
+        Host.Run(19.1f);
+        Assert.False(Player.Slow);
+        Assert.Equal(0f, Player.st);
+
+        foreach (var stop in new System.Action<bool>[] { b => Player.AttackStop = b, b => Player.SceneChangeStop = b })
+        {
+            stop(true);
+            var at = player.transform.position;
+            Host.Run(0.5f);
+            Assert.Equal(at, player.transform.position);
+            stop(false);
+        }
+    }
+
+    [Fact]
+    public void ANewPlayerFacesRote()
+    {
+        Player.Rote = "L";
+        var player = Lay.Player();
+        Host.Frame();
+        Assert.True(player.Sword[1].activeSelf && !player.Sword[3].activeSelf);
+        Assert.Equal(Lay.Hash("l_idle"), Lay.State(player.ani));
+    }
+
+    [Fact]
+    public void GuardStopsWalkingFromTheNextFrameAndPushesBack()
+    {
+        var player = Lay.Player();
+        var stick = Lay.Joystick();
+        Host.Frame();
+        Lay.Drag(stick, 1, 0);
+        Input.SetButton("Guard", true);
+        Host.Frame();
+        Assert.Equal(0, player.ani.GetFloat("Speed"));
+        var x = player.transform.position.x;
+        Host.Run(0.5f);
+        Assert.Equal(x, player.transform.position.x);
+        Input.SetButton("Guard", false);
+        CrossPlatformInputManager.SetButtonDown("Guard");
+        Host.Run(0.5f);
+        Assert.Equal(x, player.transform.position.x);
+        CrossPlatformInputManager.SetButtonUp("Guard");
+        Host.Run(0.5f);
+        Assert.True(player.transform.position.x > x + 0.4f);
+
+        player.transform.position = Vector3.zero;
+        var enemy = new GameObject("Enemy");
+        enemy.transform.position = new Vector3(-0.6f, 0, 0);
+        player.SendMessage("Guard", enemy);
+        Assert.Equal(new[] { "guard" }, Lay.Heard(player.audi));
+        Assert.Equal(0.15f, player.transform.position.x, 3);
+
+        player.transform.position = Vector3.zero;
+        enemy.transform.position = new Vector3(0, 3, 0);
+        player.SendMessage("Handou", enemy);
+        Assert.Equal(new Vector2(0, -1), player.rigid.velocity);
+        Host.Run(0.1f);
+        Assert.Equal(Vector2.zero, player.rigid.velocity);
+        Assert.Equal(-0.05f, player.transform.position.y, 2);
+    }
+
+    [Fact]
+    public void StatusPlacesThePlayerTakesDamageAndFollowsIt()
+    {
+        PlayerStatus.PosiX = 3;
+        PlayerStatus.PosiY = 4;
+        var player = Lay.Player();
+        var status = Lay.Status(player);
+        Host.Frame();
+        Assert.Equal(new Vector3(3, 4, 0), player.transform.position);
+        player.SendMessage("DAMAGE", -5);
+        Assert.Equal(15, PlayerStatus.HP);
+        Assert.Equal(Color.red, status.PlayerSp.color);
+        Assert.Equal("-5", Lay.Popped("DamageText"));
+        Assert.Equal(new[] { "damage" }, Lay.Heard(player.audi));
+        Host.Run(0.1f);
+        Assert.Equal(new Color(1, 1, 1), status.PlayerSp.color);
+        Assert.Equal(15, status.PlayerLifeBar.value);
+        Assert.Equal(20, status.PlayerMPBar.maxValue);
+
+        player.SendMessage("KAIFUKU", 3);
+        Assert.Equal(18, PlayerStatus.HP);
+        Assert.Equal("3", Lay.Popped("KaihukuText"));
+        player.SendMessage("KAIFUKU", 30);
+        PlayerStatus.MP = 50;
+        Host.Frame();
+        Assert.Equal((20, 20), (PlayerStatus.HP, PlayerStatus.MP));
+
+        PlayerStatus.Power = 3;
+        PlayerStatus.SoubiWeapon = 2;
+        player.transform.position = new Vector3(7, 8, 0);
+        Host.Frame();
+        Assert.Equal(7, PlayerStatus.kougekiryoku);
+        Assert.Equal((7f, 8f), (PlayerStatus.PosiX, PlayerStatus.PosiY));
+        PlayerStatus.Scenechange = true;
+        player.transform.position = Vector3.zero;
+        Host.Frame();
+        Assert.Equal(7f, PlayerStatus.PosiX);
     }
 
     [Fact]
@@ -65,6 +306,69 @@ public class PlayerTests : SceneTest
         Assert.Equal(70, PlayerStatus.HP);
         Assert.False(PlayerStatus.Doku);
         Assert.Equal(0, PlayerStatus.d);
+    }
+
+    [Fact]
+    public void ExpGivesOneLevelAFrame()
+    {
+        var player = Lay.Player();
+        Lay.Status(player);
+        PlayerStatus.Exp = 4;
+        Host.Frame();
+        Assert.Equal(1, PlayerStatus.Level);
+        PlayerStatus.Exp = 44;
+        Host.Frame();
+        Assert.Equal((2, 23, 23, 3), (PlayerStatus.Level, PlayerStatus.MaxHP, PlayerStatus.MaxMP, PlayerStatus.Power));
+        Assert.NotNull(GameObject.Find("LevelupText(Clone)"));
+        Host.Frame();
+        Assert.Equal(3, PlayerStatus.Level);
+        Host.Frame();
+        Assert.Equal(3, PlayerStatus.Level);
+    }
+
+    [Fact]
+    public void HealSpotHealsAPlayerStandingInItOnce()
+    {
+        var player = Lay.Player();
+        Lay.Status(player);
+        PlayerStatus.HP = 5;
+        var spot = Lay.Add<kaifuku>("Heal", k => { k.kaihukutyoumin = 3; k.kaihukutyoumax = 4; }).At(5, 0);
+        spot.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+        Host.Run(0.5f);
+        Assert.Equal(5, PlayerStatus.HP);
+        spot.At(0, 0);
+        Host.Run(1);
+        Assert.InRange(PlayerStatus.HP, 8, 9);
+        Assert.NotNull(GameObject.Find("KaihukuText(Clone)"));
+    }
+
+    [Fact]
+    public void DeathRemovesThePlayerAndShowsGameOver()
+    {
+        var player = Lay.Player();
+        var status = Lay.Status(player);
+        var over = status.Gameover.AddComponent<GameOver>();
+        over.fadeobi = over.gameObject.AddComponent<Image>();
+        over.fadeobi.color = new Color(0, 0, 0, 0);
+        over.fadetext = over.gameObject.AddComponent<Text>();
+        over.FadePanel = Lay.Off("FadePanel");
+        over.audi = over.gameObject.AddComponent<AudioSource>();
+        over.audi.clip = Lay.Clip("over");
+        Host.Frame();
+        player.SendMessage("DAMAGE", -25);
+        Host.Frame();
+        Assert.True(player == null);
+        Assert.Null(status.Cam.transform.parent);
+        Assert.NotNull(GameObject.Find("DeadPlayer(Clone)"));
+        Assert.True(status.Gameover.activeSelf);
+        Host.Run(1.9f);
+        Assert.Empty(over.audi.Played);
+        Host.Run(0.6f);
+        Assert.Equal(new[] { "over" }, Lay.Heard(over.audi));
+        Assert.Equal(0.5f, over.fadeobi.color.a, 1);
+        Assert.False(over.FadePanel.activeSelf);
+        Host.Run(2.6f);
+        Assert.True(over.FadePanel.activeSelf);
     }
 
     [Fact]
@@ -92,5 +396,83 @@ public class PlayerTests : SceneTest
         var title = Title();
         Host.Frame();
         Assert.True(title.LoadButton.activeSelf);
+    }
+
+    [Fact]
+    public void SavePopupSlowsTimeWhileItShows()
+    {
+        var popup = Lay.Add<Save>("Save", s => s.p = s.gameObject.AddComponent<Image>());
+        popup.t = popup.gameObject.AddComponent<Text>();
+        popup.p.enabled = popup.t.enabled = false;
+        Host.Frame();
+        popup.p.enabled = true;
+        Host.Frame();
+        Assert.Equal(0.1f, Time.timeScale);
+        Assert.True(popup.t.enabled);
+        Host.Run(0.8f);
+        Assert.True(popup.p.enabled);
+        Host.Run(0.1f);
+        Assert.False(popup.p.enabled || popup.t.enabled);
+        Assert.Equal(1, Time.timeScale);
+    }
+
+    DoorSceneChange Door(System.Action<DoorSceneChange> set)
+    {
+        var door = Lay.Add("Door", set);
+        door.FADEOUT = Lay.FadeOut().gameObject;
+        door.sp = door.gameObject.AddComponent<SpriteRenderer>();
+        door.audi = door.gameObject.AddComponent<AudioSource>();
+        door.audi.clip = Lay.Clip("door");
+        door.SceneName = "cave";
+        door.posi = new Vector3(4, 5, 0);
+        return door;
+    }
+
+    [Fact]
+    public void DoorTakesThePlayerToTheNextLevelFacingItsWay()
+    {
+        Player player = null;
+        SensitiveJoystick stick = null;
+        Host.LevelLoaded = level =>
+        {
+            loaded = level;
+            player = Lay.Player();
+            Lay.Status(player);
+            stick = Lay.Joystick();
+        };
+        Application.LoadLevel("forest");
+        var door = Door(d => d.L = true);
+        Host.Frame();
+        door.SendMessage("ACTION");
+        Assert.Equal("L", Player.Rote);
+        Assert.True(door.FADEOUT.activeSelf);
+        Assert.Equal(new[] { "door" }, Lay.Heard(door.audi));
+        Assert.True(Player.SceneChangeStop && PlayerStatus.Scenechange);
+        Lay.Drag(stick, 1, 0);
+        Host.Run(0.5f);
+        Assert.True(door.sp == null);
+        Assert.Equal(Vector3.zero, player.transform.position);
+        Assert.Equal((4f, 5f), (PlayerStatus.PosiX, PlayerStatus.PosiY));
+        Host.Run(0.55f);
+        Assert.Equal("cave", loaded);
+        Host.Frame();
+        Assert.Equal(new Vector3(4, 5, 0), player.transform.position);
+        Assert.Equal(Lay.Hash("l_idle"), Lay.State(player.ani));
+        Assert.False(Player.SceneChangeStop || PlayerStatus.Scenechange);
+        Lay.Drag(stick, 1, 0);
+        Host.Run(1);
+        Assert.Equal(5f, player.transform.position.x, 2);
+    }
+
+    [Fact]
+    public void DoorWithNoWayLeavesTheNewPlayerFacingDown()
+    {
+        Player.Rote = "U";
+        var door = Door(d => { });
+        Host.Frame();
+        door.SendMessage("ACTION");
+        Assert.Null(Player.Rote);
+        Host.Run(1.1f);
+        Assert.Equal("cave", loaded);
     }
 }

@@ -6,10 +6,6 @@ using Prefs = PreviewLabs.PlayerPrefs;
 
 public class WorldTests : SceneTest
 {
-    string loaded;
-
-    public WorldTests() => Host.LevelLoaded = level => loaded = level;
-
     static FLAGDoor FlagDoor(GameObject key)
     {
         var door = Lay.Add<FLAGDoor>("Door", d => d.gameObject.tag = "Action");

@@ -20,7 +20,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         /// <summary>Scaled seconds since the start; Invoke and WaitForSeconds count on it.</summary>
         internal static double now;
-        static int frame;
+        internal static int frame;
         const double Early = 1e-5;
 
         /// <summary>Called by Application.LoadLevel with the level's name, after the old scene is gone, to lay out the new one.</summary>
@@ -34,13 +34,12 @@ namespace UnityEngine
             public int frame;
         }
 
-        /// <summary>One frame: Awake, Start, physics, Update, due Invokes, coroutines, then the frame's destroys.</summary>
+        /// <summary>One frame: Awake, Start, physics, Update, due Invokes, coroutines, async loads, then the frame's destroys.</summary>
         public static void Frame(float seconds = 1 / 60f)
         {
             Time.deltaTime = seconds * Time.timeScale;
             now += Time.deltaTime;
             frame++;
-            foreach (var load in loads.ToArray()) load.Step();
             var live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
             foreach (var b in live.Where(b => !b.awoken && Runs(b, false)))
             {
@@ -69,6 +68,7 @@ namespace UnityEngine
                 if (routine.behaviour.destroyed) routines.Remove(routine);
                 else if (Runs(routine.behaviour, false)) Step(routine);
             }
+            foreach (var load in loads.ToArray()) load.Step();
             foreach (var obj in destroys.ToArray()) Kill(obj);
             destroys.Clear();
             Input.EndFrame();

@@ -83,21 +83,28 @@ namespace UnityEngine
     public class AsyncOperation
     {
         readonly string level;
+        readonly int started = Host.frame;
+        bool allowed;
         public float progress;
         public bool isDone;
         public bool allowSceneActivation = true;
         internal AsyncOperation(string level) { this.level = level; }
 
-        /// <summary>Progress reaches 0.9 a frame after the start; the frame after activation is allowed the level loads.</summary>
+        /// <summary>
+        /// At the end of each frame: progress reaches 0.9 the frame after the start; the frame after
+        /// the one in which activation is allowed, the level loads.
+        /// </summary>
         internal void Step()
         {
+            if (started == Host.frame) return;
             if (progress < 0.9f) progress = 0.9f;
-            else if (allowSceneActivation)
+            else if (allowed)
             {
                 progress = 1;
                 isDone = true;
                 Host.Load(level);
             }
+            else allowed = allowSceneActivation;
         }
     }
 
