@@ -18,7 +18,7 @@ public class gravity : MonoBehaviour {
 	void Update () {
 
 		if(Player != null){
-			dis = Player.position - transform.position;
+			dis = transform.position - Player.position;
 			Player.position += Vector3.Normalize(dis) * speed * Time.deltaTime;
 		}
 	}

@@ -57,6 +57,18 @@ public static class Lay
         return c;
     }
 
+    public static T AddComponent<T>(this Component c) where T : Component, new() => c.gameObject.AddComponent<T>();
+
+    /// <summary>The first copy of a prefab.</summary>
+    public static GameObject Clone(string name) => GameObject.Find(name + "(Clone)");
+
+    public static GameObject Obj(string name, float x = 0, float y = 0)
+    {
+        var g = new GameObject(name);
+        g.transform.position = new Vector3(x, y, 0);
+        return g;
+    }
+
     public static GameObject Off(string name)
     {
         var g = new GameObject(name);
@@ -64,10 +76,9 @@ public static class Lay
         return g;
     }
 
-    /// <summary>An inactive fade-out panel, alpha 0, as the scripts switch on.</summary>
     public static FadeOut FadeOut()
     {
-        var f = Add<FadeOut>("FadeOut", f => f.fadepanel = f.gameObject.AddComponent<Image>());
+        var f = Add<FadeOut>("FadeOut", f => f.fadepanel = f.AddComponent<Image>());
         f.fadepanel.color = new Color(0, 0, 0, 0);
         f.gameObject.SetActive(false);
         return f;
@@ -76,7 +87,6 @@ public static class Lay
     public static AudioClip Clip(string name) => new AudioClip { name = name };
     public static string[] Heard(AudioSource audi) => audi.Played.Select(c => c.name).ToArray();
 
-    /// <summary>A popup prefab: an object with a Text child.</summary>
     public static GameObject Popup(string name)
     {
         var g = new GameObject(name);
@@ -85,27 +95,27 @@ public static class Lay
     }
 
     /// <summary>The text of the first copy of a popup prefab.</summary>
-    public static string Popped(string name) => GameObject.Find(name + "(Clone)")?.GetComponentInChildren<Text>().text;
+    public static string Popped(string name) => Clone(name)?.GetComponentInChildren<Text>().text;
 
     public static Player Player(float speed = 1)
     {
         var p = Add<Player>("PLAYER", p => p.gameObject.tag = "Player");
-        p.ani = p.gameObject.AddComponent<Animator>();
-        for (int i = 0; i < 4; i++) p.Sword[i] = p.Child<Transform>("Sword" + i).gameObject;
+        p.ani = p.AddComponent<Animator>();
+        for (int i = 0; i < 4; i++) (p.Sword[i] = Obj("Sword" + i)).transform.parent = p.transform;
         p.SPEED = speed;
-        p.audi = p.gameObject.AddComponent<AudioSource>();
+        p.audi = p.AddComponent<AudioSource>();
         p.GuardSE = Clip("guard");
-        p.rigid = p.gameObject.AddComponent<Rigidbody2D>();
-        p.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+        p.rigid = p.AddComponent<Rigidbody2D>();
+        p.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
         return p;
     }
 
     public static PlayerStatus Status(Player p)
     {
-        var s = p.gameObject.AddComponent<PlayerStatus>();
+        var s = p.AddComponent<PlayerStatus>();
         s.PlayerLifeBar = Add<Slider>("LifeBar");
         s.PlayerMPBar = Add<Slider>("MPBar");
-        s.PlayerSp = p.gameObject.AddComponent<SpriteRenderer>();
+        s.PlayerSp = p.AddComponent<SpriteRenderer>();
         s.audi = p.audi;
         s.DamageSE = Clip("damage");
         s.DokuDamageSE = Clip("poison");
@@ -121,7 +131,7 @@ public static class Lay
 
     public static Itemlist Items(Player p)
     {
-        var items = p.gameObject.AddComponent<Itemlist>();
+        var items = p.AddComponent<Itemlist>();
         items.Items = new int[11];
         items.Weapons = new int[13];
         items.Magics = new int[5];
@@ -136,8 +146,68 @@ public static class Lay
     public static Text Message()
     {
         var text = Add<Text>("meaage");
-        text.gameObject.AddComponent<MiddleMessageText>().messagetext = text;
+        text.AddComponent<MiddleMessageText>().messagetext = text;
         return text;
+    }
+
+    public static PlayerStatus Target(float x = 0, float y = 0)
+    {
+        PlayerStatus.PosiX = x;
+        PlayerStatus.PosiY = y;
+        return Status(Player()).At(x, y);
+    }
+
+    public static readonly Sprite Walk = new Sprite { name = "walk" };
+    public static readonly Sprite[] Attack = { new Sprite { name = "left" }, new Sprite { name = "right" }, new Sprite { name = "up" }, new Sprite { name = "down" } };
+
+    /// <summary>Enemy, Enemy2, Enemy3 or Enemy4: life 100, speed 1, a body collider.</summary>
+    public static T Enemy<T>(float x = 0, float y = 0) where T : MonoBehaviour, new()
+    {
+        var e = Add<T>("Enemy", e => e.gameObject.tag = "Enemy").At(x, y);
+        void Set(string field, object value) => typeof(T).GetField(field).SetValue(e, value);
+        var sp = e.AddComponent<SpriteRenderer>();
+        sp.sprite = Walk;
+        Set("Enemysp", sp);
+        Set("EnemyLife", 100);
+        Set("audi", e.AddComponent<AudioSource>());
+        foreach (var clip in new[] { "DamageSE", "AttackSE", "SubAttackSE" }) Set(clip, Clip(clip));
+        Set("Deadenemy", new GameObject("Deadenemy"));
+        Set("Exptext", Popup("Exptext"));
+        Set("kizetuImage", new GameObject("kizetu"));
+        Set("ani", e.AddComponent<Animator>());
+        Set("speed", 1f);
+        Set("AttackKyori", 0.3f);
+        Set("EnemyStopTime", 1f);
+        e.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+        return e;
+    }
+
+    public static EnemySearchArea SearchArea(Component enemy, float radius)
+    {
+        var area = enemy.Child<EnemySearchArea>("SearchArea");
+        area.thisEnemy = enemy.gameObject;
+        var col = area.AddComponent<CircleCollider2D>();
+        col.radius = radius;
+        col.isTrigger = true;
+        return area;
+    }
+
+    public static EnemyAttack Swing(Component enemy)
+    {
+        var swing = enemy.Child<EnemyAttack>("Swing");
+        swing.damage = -4;
+        swing.thiscol = swing.AddComponent<BoxCollider2D>();
+        swing.thiscol.size = new Vector2(0.2f, 0.2f);
+        swing.thiscol.isTrigger = true;
+        swing.thiscol.enabled = false;
+        swing.subattackcol = swing.AddComponent<CircleCollider2D>();
+        swing.subattackcol.enabled = false;
+        swing.AttackStoptime = 0.3f;
+        swing.AttackAreaspeed = 1;
+        swing.EnemySprite = enemy.GetComponent<SpriteRenderer>();
+        swing.AttackSprite = Attack;
+        swing.AttackSprite2 = new Sprite[4];
+        return swing;
     }
 
     public static SensitiveJoystick Joystick()

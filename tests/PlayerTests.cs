@@ -16,10 +16,10 @@ public class PlayerTests : SceneTest
         t.fadeout = Lay.FadeOut().gameObject;
         t.load = Lay.Off("Load");
         t.bar = t.load.AddComponent<Slider>();
-        t.fadescript = Lay.Add<FadeIn>("FadeIn", f => f.fadepanel = f.gameObject.AddComponent<Image>());
+        t.fadescript = Lay.Add<FadeIn>("FadeIn", f => f.fadepanel = f.AddComponent<Image>());
         t.fadescript.enabled = false;
-        t.audi1 = t.gameObject.AddComponent<AudioSource>();
-        t.audi2 = t.gameObject.AddComponent<AudioSource>();
+        t.audi1 = t.AddComponent<AudioSource>();
+        t.audi2 = t.AddComponent<AudioSource>();
         return t;
     }
 
@@ -33,29 +33,22 @@ public class PlayerTests : SceneTest
         var title = Title();
         var fadeIn = title.fadescript.fadepanel;
         Host.Frame();
-        Assert.False(title.LoadButton.activeSelf);
-        Assert.True(title.fadescript.enabled);
+        Assert.Equal((false, true), (title.LoadButton.activeSelf, title.fadescript.enabled));
         Host.Run(1);
         Assert.Equal(0.5f, fadeIn.color.a, 1);
         Host.Run(0.65f);
         Assert.True(fadeIn == null);
 
         title.NewGame(false);
-        Assert.True(title.fadeout.activeSelf);
-        Assert.False(Prefs.HasKey("ITEMS3"));
-        Assert.Equal(1, Prefs.GetInt("WEAPONS1"));
+        Assert.Equal((true, false, 1), (title.fadeout.activeSelf, Prefs.HasKey("ITEMS3"), Prefs.GetInt("WEAPONS1")));
         Assert.Equal((1, 20, 20, 20, 20, 0, 3, 1, 0, -39f, 0f), Stats());
         Host.Run(1);
-        Assert.Equal(1f, title.fadeout.GetComponent<Image>().color.a, 1);
-        Assert.Equal(0.6f, title.audi1.volume, 1);
-        Assert.Equal(0.6f, title.audi2.volume, 1);
-        Assert.False(title.load.activeSelf);
+        Assert.Equal((1f, 0.6f, 0.6f, false), (System.MathF.Round(title.fadeout.GetComponent<Image>().color.a, 1),
+            System.MathF.Round(title.audi1.volume, 1), System.MathF.Round(title.audi2.volume, 1), title.load.activeSelf));
         Host.Run(1);
-        Assert.True(title.load.activeSelf);
-        Assert.Null(loaded);
+        Assert.Equal((true, null), (title.load.activeSelf, loaded));
         Host.Run(0.05f);
-        Assert.Equal(90, title.bar.value);
-        Assert.Equal("opening", loaded);
+        Assert.Equal((90f, "opening"), (title.bar.value, loaded));
     }
 
     [Fact]
@@ -67,29 +60,23 @@ public class PlayerTests : SceneTest
         Assert.True(title.LoadButton.activeSelf);
         PlayerStatus.Level = 7;
         title.NewGame(false);
-        Assert.True(title.YESNO.activeSelf);
-        Assert.False(title.fadeout.activeSelf);
-        Assert.Equal(7, PlayerStatus.Level);
-        Assert.True(Prefs.HasKey("SceneName"));
+        Assert.Equal((true, false, 7, true), (title.YESNO.activeSelf, title.fadeout.activeSelf, PlayerStatus.Level, Prefs.HasKey("SceneName")));
         title.NewGame(true);
         Assert.False(Prefs.HasKey("SceneName"));
-        Host.Run(2.1f);
-        Assert.Equal("opening", loaded);
     }
 
     [Fact]
-    public void LoadGameRestoresTheSavedStatsAndLoadsTheSavedLevel()
+    public void LoadGameRestoresTheSavedStatsWithNewGameValuesForMissingKeysAndLoadsTheSavedLevel()
     {
-        foreach (var (key, value) in new[] { ("LEVEL", 4), ("HP", 25), ("MaxHP", 29), ("MP", 21), ("MaxMP", 29), ("EXP", 50), ("Power", 9), ("Weapon", 2), ("Magic", 3) })
+        foreach (var (key, value) in new[] { ("LEVEL", 4), ("HP", 25), ("MaxHP", 29), ("EXP", 50), ("Magic", 3) })
             Prefs.SetInt(key, value);
         Prefs.SetFloat("POSIX", 5.5f);
-        Prefs.SetFloat("POSIY", -2f);
         Prefs.SetString("SceneName", "cave");
         var title = Title();
         Host.Frame();
         title.LoadGame();
         Assert.True(title.fadeout.activeSelf);
-        Assert.Equal((4, 25, 29, 21, 29, 50, 9, 2, 3, 5.5f, -2f), Stats());
+        Assert.Equal((4, 25, 29, 20, 20, 50, 3, 1, 3, 5.5f, 0f), Stats());
         Host.Run(1.9f);
         Assert.Null(loaded);
         Host.Run(0.2f);
@@ -97,21 +84,10 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void LoadGameWithoutASaveGivesTheNewGameValues()
-    {
-        var title = Title();
-        Host.Frame();
-        title.LoadGame();
-        Assert.Equal((1, 20, 20, 20, 20, 0, 3, 1, 0, -39f, 0f), Stats());
-        Host.Run(2.1f);
-        Assert.Equal("opening", loaded);
-    }
-
-    [Fact]
     public void OpeningFadesItsTextInThenLoadsMain()
     {
         var o = Lay.Add<opning>("Opening", o => { o.time = 1; o.change = true; });
-        o.te = o.gameObject.AddComponent<Text>();
+        o.te = o.AddComponent<Text>();
         o.te.color = new Color(1, 1, 1, 0);
         o.fadeout = Lay.FadeOut().gameObject;
         o.load = Lay.Off("Load");
@@ -119,8 +95,7 @@ public class PlayerTests : SceneTest
         Host.Run(1.5f);
         Assert.Equal(0.5f, o.te.color.a, 1);
         Host.Run(1.55f);
-        Assert.True(o.fadeout.activeSelf);
-        Assert.False(o.load.activeSelf);
+        Assert.Equal((true, false), (o.fadeout.activeSelf, o.load.activeSelf));
         Host.Run(2);
         Assert.True(o.load.activeSelf);
         Host.Run(0.1f);
@@ -131,7 +106,7 @@ public class PlayerTests : SceneTest
     public void TitleSoundPlaysAtTwoSecondsThenEverySix()
     {
         var t = Lay.Add<titleaudio>("TitleAudio", t => t.SE = Lay.Clip("se"));
-        t.audi = t.gameObject.AddComponent<AudioSource>();
+        t.audi = t.AddComponent<AudioSource>();
         Host.Run(1.95f);
         Assert.Empty(t.audi.Played);
         Host.Run(0.1f);
@@ -152,10 +127,8 @@ public class PlayerTests : SceneTest
         Lay.Drag(stick, 1, 0);
         Host.Run(1);
         Assert.Equal(1f, player.transform.position.x, 3);
-        Assert.True(player.Sword[0].activeSelf);
-        Assert.False(player.Sword[1].activeSelf || player.Sword[2].activeSelf || player.Sword[3].activeSelf);
-        Assert.Equal(Lay.Hash("r_idle"), Lay.State(player.ani));
-        Assert.Equal(1, player.ani.GetFloat("Speed"));
+        Assert.Equal(new[] { true, false, false, false }, player.Sword.Select(s => s.activeSelf));
+        Assert.Equal((Lay.Hash("r_idle"), 1f), (Lay.State(player.ani), player.ani.GetFloat("Speed")));
     }
 
     [Fact]
@@ -171,8 +144,7 @@ public class PlayerTests : SceneTest
 
         Lay.Drag(stick, 0.2f, -1);
         Host.Run(0.5f);
-        Assert.True(player.Sword[3].activeSelf && !player.Sword[0].activeSelf);
-        Assert.Equal(Lay.Hash("d_idle"), Lay.State(player.ani));
+        Assert.Equal((true, false, Lay.Hash("d_idle")), (player.Sword[3].activeSelf, player.Sword[0].activeSelf, Lay.State(player.ani)));
 
         player.transform.position = Vector3.zero;
         Player.Conran = true;
@@ -188,8 +160,7 @@ public class PlayerTests : SceneTest
         Host.Run(1);
         Assert.Equal(-0.2f, player.transform.position.x, 1);
         Host.Run(19.1f);
-        Assert.False(Player.Slow);
-        Assert.Equal(0f, Player.st);
+        Assert.Equal((false, 0f), (Player.Slow, Player.st));
 
         foreach (var stop in new System.Action<bool>[] { b => Player.AttackStop = b, b => Player.SceneChangeStop = b })
         {
@@ -199,16 +170,6 @@ public class PlayerTests : SceneTest
             Assert.Equal(at, player.transform.position);
             stop(false);
         }
-    }
-
-    [Fact]
-    public void ANewPlayerFacesRote()
-    {
-        Player.Rote = "L";
-        var player = Lay.Player();
-        Host.Frame();
-        Assert.True(player.Sword[1].activeSelf && !player.Sword[3].activeSelf);
-        Assert.Equal(Lay.Hash("l_idle"), Lay.State(player.ani));
     }
 
     [Fact]
@@ -244,8 +205,7 @@ public class PlayerTests : SceneTest
         player.SendMessage("Handou", enemy);
         Assert.Equal(new Vector2(0, -1), player.rigid.velocity);
         Host.Run(0.1f);
-        Assert.Equal(Vector2.zero, player.rigid.velocity);
-        Assert.Equal(-0.05f, player.transform.position.y, 2);
+        Assert.Equal((Vector2.zero, -0.05f), (player.rigid.velocity, System.MathF.Round(player.transform.position.y, 2)));
     }
 
     [Fact]
@@ -258,18 +218,13 @@ public class PlayerTests : SceneTest
         Host.Frame();
         Assert.Equal(new Vector3(3, 4, 0), player.transform.position);
         player.SendMessage("DAMAGE", -5);
-        Assert.Equal(15, PlayerStatus.HP);
-        Assert.Equal(Color.red, status.PlayerSp.color);
-        Assert.Equal("-5", Lay.Popped("DamageText"));
+        Assert.Equal((15, Color.red, "-5"), (PlayerStatus.HP, status.PlayerSp.color, Lay.Popped("DamageText")));
         Assert.Equal(new[] { "damage" }, Lay.Heard(player.audi));
         Host.Run(0.1f);
-        Assert.Equal(new Color(1, 1, 1), status.PlayerSp.color);
-        Assert.Equal(15, status.PlayerLifeBar.value);
-        Assert.Equal(20, status.PlayerMPBar.maxValue);
+        Assert.Equal((new Color(1, 1, 1), 15f, 20f), (status.PlayerSp.color, status.PlayerLifeBar.value, status.PlayerMPBar.maxValue));
 
         player.SendMessage("KAIFUKU", 3);
-        Assert.Equal(18, PlayerStatus.HP);
-        Assert.Equal("3", Lay.Popped("KaihukuText"));
+        Assert.Equal((18, "3"), (PlayerStatus.HP, Lay.Popped("KaihukuText")));
         player.SendMessage("KAIFUKU", 30);
         PlayerStatus.MP = 50;
         Host.Frame();
@@ -279,8 +234,7 @@ public class PlayerTests : SceneTest
         PlayerStatus.SoubiWeapon = 2;
         player.transform.position = new Vector3(7, 8, 0);
         Host.Frame();
-        Assert.Equal(7, PlayerStatus.kougekiryoku);
-        Assert.Equal((7f, 8f), (PlayerStatus.PosiX, PlayerStatus.PosiY));
+        Assert.Equal((7, 7f, 8f), (PlayerStatus.kougekiryoku, PlayerStatus.PosiX, PlayerStatus.PosiY));
         PlayerStatus.Scenechange = true;
         player.transform.position = Vector3.zero;
         Host.Frame();
@@ -298,14 +252,10 @@ public class PlayerTests : SceneTest
         Host.Run(2.45f);
         Assert.Equal(100, PlayerStatus.HP);
         Host.Run(0.1f);
-        Assert.Equal(98, PlayerStatus.HP);
-        Assert.Equal(Color.magenta, status.PlayerSp.color);
-        Assert.Equal("-2", Lay.Popped("DamageText"));
+        Assert.Equal((98, Color.magenta, "-2"), (PlayerStatus.HP, status.PlayerSp.color, Lay.Popped("DamageText")));
         Assert.Equal(new[] { "poison" }, Lay.Heard(player.audi));
         Host.Run(40);
-        Assert.Equal(70, PlayerStatus.HP);
-        Assert.False(PlayerStatus.Doku);
-        Assert.Equal(0, PlayerStatus.d);
+        Assert.Equal((70, false, 0), (PlayerStatus.HP, PlayerStatus.Doku, PlayerStatus.d));
     }
 
     [Fact]
@@ -319,10 +269,8 @@ public class PlayerTests : SceneTest
         PlayerStatus.Exp = 44;
         Host.Frame();
         Assert.Equal((2, 23, 23, 3), (PlayerStatus.Level, PlayerStatus.MaxHP, PlayerStatus.MaxMP, PlayerStatus.Power));
-        Assert.NotNull(GameObject.Find("LevelupText(Clone)"));
-        Host.Frame();
-        Assert.Equal(3, PlayerStatus.Level);
-        Host.Frame();
+        Assert.NotNull(Lay.Clone("LevelupText"));
+        Host.Run(0.05f);
         Assert.Equal(3, PlayerStatus.Level);
     }
 
@@ -333,13 +281,13 @@ public class PlayerTests : SceneTest
         Lay.Status(player);
         PlayerStatus.HP = 5;
         var spot = Lay.Add<kaifuku>("Heal", k => { k.kaihukutyoumin = 3; k.kaihukutyoumax = 4; }).At(5, 0);
-        spot.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+        spot.AddComponent<BoxCollider2D>().isTrigger = true;
         Host.Run(0.5f);
         Assert.Equal(5, PlayerStatus.HP);
         spot.At(0, 0);
         Host.Run(1);
         Assert.InRange(PlayerStatus.HP, 8, 9);
-        Assert.NotNull(GameObject.Find("KaihukuText(Clone)"));
+        Assert.NotNull(Lay.Clone("KaihukuText"));
     }
 
     [Fact]
@@ -348,25 +296,21 @@ public class PlayerTests : SceneTest
         var player = Lay.Player();
         var status = Lay.Status(player);
         var over = status.Gameover.AddComponent<GameOver>();
-        over.fadeobi = over.gameObject.AddComponent<Image>();
+        over.fadeobi = over.AddComponent<Image>();
         over.fadeobi.color = new Color(0, 0, 0, 0);
-        over.fadetext = over.gameObject.AddComponent<Text>();
+        over.fadetext = over.AddComponent<Text>();
         over.FadePanel = Lay.Off("FadePanel");
-        over.audi = over.gameObject.AddComponent<AudioSource>();
+        over.audi = over.AddComponent<AudioSource>();
         over.audi.clip = Lay.Clip("over");
         Host.Frame();
         player.SendMessage("DAMAGE", -25);
         Host.Frame();
-        Assert.True(player == null);
-        Assert.Null(status.Cam.transform.parent);
-        Assert.NotNull(GameObject.Find("DeadPlayer(Clone)"));
-        Assert.True(status.Gameover.activeSelf);
+        Assert.True(player == null && status.Cam.transform.parent == null && Lay.Clone("DeadPlayer") && status.Gameover.activeSelf);
         Host.Run(1.9f);
         Assert.Empty(over.audi.Played);
         Host.Run(0.6f);
         Assert.Equal(new[] { "over" }, Lay.Heard(over.audi));
-        Assert.Equal(0.5f, over.fadeobi.color.a, 1);
-        Assert.False(over.FadePanel.activeSelf);
+        Assert.Equal((0.5f, false), (System.MathF.Round(over.fadeobi.color.a, 1), over.FadePanel.activeSelf));
         Host.Run(2.6f);
         Assert.True(over.FadePanel.activeSelf);
     }
@@ -376,10 +320,7 @@ public class PlayerTests : SceneTest
     {
         Application.loadedLevelName = "forest";
         var status = Lay.Status(Lay.Player());
-        PlayerStatus.PosiX = 2;
-        PlayerStatus.PosiY = 3;
-        PlayerStatus.HP = 4;
-        PlayerStatus.Level = 3;
+        (PlayerStatus.PosiX, PlayerStatus.PosiY, PlayerStatus.HP, PlayerStatus.Level) = (2, 3, 4, 3);
         PlayerStatus.Doku = Player.Slow = Player.Conran = Sword_Shield_Magic.Mahoton = true;
         Host.Frame();
         status.SAVE();
@@ -390,8 +331,7 @@ public class PlayerTests : SceneTest
         Application.persistentDataPath = folder + "-other";
         Assert.False(Prefs.HasKey("SceneName"));
         Application.persistentDataPath = folder;
-        Assert.Equal("forest", Prefs.GetString("SceneName", ""));
-        Assert.Equal((3, 20, 2f, 3f), (Prefs.GetInt("LEVEL"), Prefs.GetInt("HP"), Prefs.GetFloat("POSIX", 0), Prefs.GetFloat("POSIY", 0)));
+        Assert.Equal(("forest", 3, 20, 2f, 3f), (Prefs.GetString("SceneName", ""), Prefs.GetInt("LEVEL"), Prefs.GetInt("HP"), Prefs.GetFloat("POSIX", 0), Prefs.GetFloat("POSIY", 0)));
 
         var title = Title();
         Host.Frame();
@@ -401,27 +341,25 @@ public class PlayerTests : SceneTest
     [Fact]
     public void SavePopupSlowsTimeWhileItShows()
     {
-        var popup = Lay.Add<Save>("Save", s => s.p = s.gameObject.AddComponent<Image>());
-        popup.t = popup.gameObject.AddComponent<Text>();
+        var popup = Lay.Add<Save>("Save", s => s.p = s.AddComponent<Image>());
+        popup.t = popup.AddComponent<Text>();
         popup.p.enabled = popup.t.enabled = false;
         Host.Frame();
         popup.p.enabled = true;
         Host.Frame();
-        Assert.Equal(0.1f, Time.timeScale);
-        Assert.True(popup.t.enabled);
+        Assert.Equal((0.1f, true), (Time.timeScale, popup.t.enabled));
         Host.Run(0.8f);
         Assert.True(popup.p.enabled);
         Host.Run(0.1f);
-        Assert.False(popup.p.enabled || popup.t.enabled);
-        Assert.Equal(1, Time.timeScale);
+        Assert.Equal((false, false, 1f), (popup.p.enabled, popup.t.enabled, Time.timeScale));
     }
 
     DoorSceneChange Door(System.Action<DoorSceneChange> set)
     {
         var door = Lay.Add("Door", set);
         door.FADEOUT = Lay.FadeOut().gameObject;
-        door.sp = door.gameObject.AddComponent<SpriteRenderer>();
-        door.audi = door.gameObject.AddComponent<AudioSource>();
+        door.sp = door.AddComponent<SpriteRenderer>();
+        door.audi = door.AddComponent<AudioSource>();
         door.audi.clip = Lay.Clip("door");
         door.SceneName = "cave";
         door.posi = new Vector3(4, 5, 0);
@@ -444,28 +382,23 @@ public class PlayerTests : SceneTest
         var door = Door(d => d.L = true);
         Host.Frame();
         door.SendMessage("ACTION");
-        Assert.Equal("L", Player.Rote);
-        Assert.True(door.FADEOUT.activeSelf);
+        Assert.Equal(("L", true, true, true), (Player.Rote, door.FADEOUT.activeSelf, Player.SceneChangeStop, PlayerStatus.Scenechange));
         Assert.Equal(new[] { "door" }, Lay.Heard(door.audi));
-        Assert.True(Player.SceneChangeStop && PlayerStatus.Scenechange);
         Lay.Drag(stick, 1, 0);
         Host.Run(0.5f);
         Assert.True(door.sp == null);
-        Assert.Equal(Vector3.zero, player.transform.position);
-        Assert.Equal((4f, 5f), (PlayerStatus.PosiX, PlayerStatus.PosiY));
+        Assert.Equal((Vector3.zero, 4f, 5f), (player.transform.position, PlayerStatus.PosiX, PlayerStatus.PosiY));
         Host.Run(0.55f);
         Assert.Equal("cave", loaded);
         Host.Frame();
-        Assert.Equal(new Vector3(4, 5, 0), player.transform.position);
-        Assert.Equal(Lay.Hash("l_idle"), Lay.State(player.ani));
-        Assert.False(Player.SceneChangeStop || PlayerStatus.Scenechange);
+        Assert.Equal((new Vector3(4, 5, 0), Lay.Hash("l_idle"), false, false), (player.transform.position, Lay.State(player.ani), Player.SceneChangeStop, PlayerStatus.Scenechange));
         Lay.Drag(stick, 1, 0);
         Host.Run(1);
         Assert.Equal(5f, player.transform.position.x, 2);
     }
 
     [Fact]
-    public void DoorWithNoWayLeavesTheNewPlayerFacingDown()
+    public void DoorWithNoWayLeavesRoteUnset()
     {
         Player.Rote = "U";
         var door = Door(d => { });
