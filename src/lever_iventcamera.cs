@@ -11,6 +11,7 @@ public class lever_iventcamera : MonoBehaviour {
 		// Skips the camera event if the lever is already on.
 		if(script.on==true){
 			Destroy(gameObject);
+			enabled = false;
 		}
 	}
 	
