@@ -528,11 +528,14 @@ public class EnemyTests : SceneTest
     public void WarpPointDriftsUntilATriggerThenTheEnemyMovesThereAndFades()
     {
         var enemy = Lay.Add<SpriteRenderer>("Enemy", s => s.sprite = Lay.Walk);
+        enemy.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
         var warp = enemy.AddComponent<warp>();
         warp.enemysprite = enemy;
         warp.sp = Lay.Attack[0];
         var point = enemy.Child<warpPoint>("Point");
-        point.AddComponent<CircleCollider2D>().radius = 0.1f;
+        var col = point.AddComponent<CircleCollider2D>();
+        col.radius = 0.1f;
+        col.isTrigger = true;
         Lay.Add<BoxCollider2D>("Rock", r => { r.size = new Vector2(0.2f, 0.2f); r.isTrigger = true; }).At(0.3f, 0);
         Lay.Seed(() => { R.Range(0.3f, 1f); return R.Range(1, 5) == 1; });
         Host.Run(0.9f);

@@ -139,7 +139,7 @@ public class PlayerTests : SceneTest
         Host.Frame();
         Lay.Drag(stick, 1, 1);
         Host.Run(1);
-        Assert.Equal(0.96f, player.transform.position.y, 3);
+        Assert.Equal(0.679f, player.transform.position.y, 3);
         Assert.True(player.Sword[0].activeSelf);
 
         Lay.Drag(stick, 0.2f, -1);

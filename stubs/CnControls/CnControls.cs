@@ -66,9 +66,13 @@ namespace CnControls
         /// <summary>How far from its centre a drag gives a full axis.</summary>
         public float MovementRange = 50;
 
-        /// <summary>The drag's offset from the joystick's position, divided by MovementRange.</summary>
-        public virtual void OnDrag(PointerEventData eventData) =>
-            SetAxes((eventData.position.x - transform.position.x) / MovementRange, (eventData.position.y - transform.position.y) / MovementRange);
+        /// <summary>The drag's offset from the joystick's position, divided by MovementRange, kept inside the unit circle.</summary>
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            var offset = (eventData.position - (Vector2)transform.position) * (1 / MovementRange);
+            if (offset.sqrMagnitude > 1) offset = offset.normalized;
+            SetAxes(offset.x, offset.y);
+        }
     }
 
     public class Touchpad : AxisControl

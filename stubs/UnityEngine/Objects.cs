@@ -66,7 +66,7 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>Arrays are copied; references into the original's hierarchy point at the copy.</summary>
+        /// <summary>Arrays, lists, sets and dictionaries are copied; references into the original's hierarchy point at the copy.</summary>
         static void Remap(Component component, Dictionary<Object, Object> map)
         {
             for (var type = component.GetType(); type != typeof(Component); type = type.BaseType)
@@ -75,6 +75,7 @@ namespace UnityEngine
                 {
                     var value = field.GetValue(component);
                     if (value is Object o && map.TryGetValue(o, out var mapped)) field.SetValue(component, mapped);
+                    if (value is IEnumerable && value is not Array && value is not string) field.SetValue(component, Activator.CreateInstance(value.GetType(), value));
                     if (value is Array array)
                     {
                         var copy = (Array)array.Clone();

@@ -42,7 +42,7 @@ namespace UnityEngine
     {
         static List<(Collider2D, Collider2D)> touching = new List<(Collider2D, Collider2D)>();
 
-        /// <summary>Moves bodies by their velocity, then sends Enter / Stay / Exit for every pair that starts, goes on or stops overlapping.</summary>
+        /// <summary>Moves bodies by their velocity, then sends Enter / Stay / Exit for every pair of two bodies that starts, goes on or stops overlapping.</summary>
         internal static void Step()
         {
             var live = Host.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).ToList();
@@ -51,12 +51,20 @@ namespace UnityEngine
             var now = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
-                    if (colliders[i].gameObject != colliders[j].gameObject && Overlap(colliders[i], colliders[j]))
+                    if (Body(colliders[i]) != Body(colliders[j]) && Overlap(colliders[i], colliders[j]))
                         now.Add(colliders[i].id < colliders[j].id ? (colliders[i], colliders[j]) : (colliders[j], colliders[i]));
             var before = touching;
             touching = now;
             foreach (var pair in now) Send(pair, before.Contains(pair) ? "Stay" : "Enter");
             foreach (var pair in before.Where(p => !now.Contains(p)).ToArray()) Send(pair, "Exit");
+        }
+
+        /// <summary>The object with the Rigidbody2D on the collider's object or its nearest parent, else the top of its hierarchy: colliders of one body never touch.</summary>
+        static GameObject Body(Collider2D c)
+        {
+            var t = c.transform;
+            while (t.GetComponent<Rigidbody2D>() is null && t.parent is not null) t = t.parent;
+            return t.gameObject;
         }
 
         static void Send((Collider2D a, Collider2D b) pair, string phase)
