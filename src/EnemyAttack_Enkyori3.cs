@@ -32,8 +32,7 @@ public class EnemyAttack_Enkyori3 : MonoBehaviour
 		if(EnemySprite.sprite == AttackSprite[0] && Stop == true)
 		{
              // The integer Random.Range excludes its upper bound, so i is 0 to 3 and i == 3 gives
-             // a one-in-four chance. The roll happens only on AttackSprite[0]. The other
-             // directions reuse whatever i was last rolled, which is 0 before any roll.
+             // a one-in-four chance. Each attack draws its own roll.
              i = Random.Range(0, 4);
 			if(Effect2[0] == null){
 				GameObject g = Instantiate(Effect,Instantposi.transform.position,Instantposi.transform.rotation)as GameObject;
@@ -47,11 +46,12 @@ public class EnemyAttack_Enkyori3 : MonoBehaviour
 		}
 		if(EnemySprite.sprite == AttackSprite[1] && Stop == true)
 		{
+             i = Random.Range(0, 4);
 			if(Effect2[0] == null){
 				GameObject g = Instantiate(Effect,Instantposi.transform.position,Instantposi.transform.rotation)as GameObject;
 				g.transform.parent = transform;
 			}else if(i == 3){
-				Instantiate(Effect3[1],Instantposi2[0].transform.position,Instantposi2[0].transform.rotation);
+				Instantiate(Effect3[1],Instantposi2[1].transform.position,Instantposi2[1].transform.rotation);
 			}else{
 				Instantiate(Effect2[1],Instantposi2[1].transform.position,Instantposi2[1].transform.rotation);
 			}
@@ -59,11 +59,12 @@ public class EnemyAttack_Enkyori3 : MonoBehaviour
 		}
 		if(EnemySprite.sprite == AttackSprite[2] && Stop == true)
 		{
+             i = Random.Range(0, 4);
 			if(Effect2[0] == null){
 				GameObject g = Instantiate(Effect,Instantposi.transform.position,Instantposi.transform.rotation)as GameObject;
 				g.transform.parent = transform;
 			}else if(i == 3){
-				Instantiate(Effect3[2],Instantposi2[0].transform.position,Instantposi2[0].transform.rotation);
+				Instantiate(Effect3[2],Instantposi2[2].transform.position,Instantposi2[2].transform.rotation);
 			}else{
 				Instantiate(Effect2[2],Instantposi2[2].transform.position,Instantposi2[2].transform.rotation);
 			}
@@ -71,11 +72,12 @@ public class EnemyAttack_Enkyori3 : MonoBehaviour
 		}
 		if(EnemySprite.sprite == AttackSprite[3] && Stop == true)
 		{
+             i = Random.Range(0, 4);
 			if(Effect2[3] == null){
 				GameObject g = Instantiate(Effect,Instantposi.transform.position,Instantposi.transform.rotation)as GameObject;
 				g.transform.parent = transform;
 			}else if(i == 3){
-				Instantiate(Effect3[3],Instantposi2[0].transform.position,Instantposi2[0].transform.rotation);
+				Instantiate(Effect3[3],Instantposi2[3].transform.position,Instantposi2[3].transform.rotation);
 			}else{
 				Instantiate(Effect2[3],Instantposi2[3].transform.position,Instantposi2[3].transform.rotation);
 			}

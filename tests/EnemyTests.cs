@@ -288,7 +288,7 @@ public class EnemyTests : SceneTest
     }
 
     [Fact]
-    public void SpawnersWithEffect2ShootThatSidesShotAtItsPointOncePerAttackAndEnkyori3SometimesEffect3()
+    public void SpawnersWithEffect2ShootThatSidesShotAtItsPointOncePerAttackAndEnkyori3OneInFourEffect3AtThatSidesPoint()
     {
         var enemy = Lay.Add<SpriteRenderer>("Enemy", e => e.sprite = Lay.Walk);
         var two = Spawner<EnemyAttack_Enkyori2>(enemy);
@@ -313,6 +313,21 @@ public class EnemyTests : SceneTest
         enemy.sprite = Lay.Attack[3];
         Host.Frame();
         Assert.Equal(new Vector3(3, 1, 0), Lay.Clone("Two3").transform.position);
+
+        enemy.sprite = Lay.Attack[1];
+        R.InitState(1);
+        int thirds = 0;
+        for (int k = 0; k < 40; k++)
+        {
+            three.Attack();
+            Host.Frame();
+            var third = Lay.Clone("Third1");
+            if (third == null) continue;
+            thirds++;
+            Assert.Equal(new Vector3(1, 1, 0), third.transform.position);
+            Object.Destroy(third);
+        }
+        Assert.InRange(thirds, 6, 14);
     }
 
     static T Shot<T>(float x, float y, System.Action<T> set) where T : MonoBehaviour, new()
