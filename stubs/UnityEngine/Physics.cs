@@ -48,10 +48,11 @@ namespace UnityEngine
             var live = Host.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).ToList();
             foreach (var body in live.OfType<Rigidbody2D>()) body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
             var colliders = live.OfType<Collider2D>().Where(c => c.enabled).ToList();
+            var bodies = colliders.Select(Body).ToList();
             var now = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
-                    if (Body(colliders[i]) != Body(colliders[j]) && Overlap(colliders[i], colliders[j]))
+                    if (bodies[i] != bodies[j] && Overlap(colliders[i], colliders[j]))
                         now.Add(colliders[i].id < colliders[j].id ? (colliders[i], colliders[j]) : (colliders[j], colliders[i]));
             var before = touching;
             touching = now;
