@@ -385,9 +385,11 @@ public class Enemy : MonoBehaviour {
     {
         stop = false;
         RATime = Random.Range(0.2f, 1f);
-        // EAttack1 is not null-checked here; SubAttack only runs from Update when this script
-        // chose it.
-        EAttack1.SubAEnd();
+        // EAttack1 is optional, as in Update.
+        if (EAttack1 != null)
+        {
+            EAttack1.SubAEnd();
+        }
     }
     void d()
     {

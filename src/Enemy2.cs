@@ -171,9 +171,9 @@ public class Enemy2 : MonoBehaviour {
             // movement.
             idouryou = transform.position - old;
             old = transform.position;
-            // This runs even while wandering, but dis keeps its last chased value. Its initial 10
-            // stays out of range until a target has been seen.
-            if (Mathf.Abs(dis.y) <= Mathf.Abs(AttackKyori) && Mathf.Abs(dis.x) <= Mathf.Abs(AttackKyori) && stop == false)
+            // dis keeps its last chased value after the target is lost, so only a chased target
+            // can be in range.
+            if (Player != null && Mathf.Abs(dis.y) <= Mathf.Abs(AttackKyori) && Mathf.Abs(dis.x) <= Mathf.Abs(AttackKyori) && stop == false)
             {
                 idoustop = true;
                 ATime += Time.deltaTime;

@@ -155,9 +155,9 @@ public class Enemy3 : MonoBehaviour {
 			idouryou = transform.position - old;
 			old = transform.position;
 		
-			// dis keeps its last value after the Player is lost, and starts at (10,10,10) so
-			// nothing is in range before a first chase.
-			if(Mathf.Abs(dis.y) <= Mathf.Abs(AttackKyori) && Mathf.Abs(dis.x) <= Mathf.Abs(AttackKyori) && stop == false ){
+			// dis keeps its last value after the Player is lost, so only a chased Player can be in
+			// range.
+			if(this.Player && Mathf.Abs(dis.y) <= Mathf.Abs(AttackKyori) && Mathf.Abs(dis.x) <= Mathf.Abs(AttackKyori) && stop == false ){
 				idoustop = true;
 				ATime += Time.deltaTime;
 				if(ATime >= RATime){

@@ -129,7 +129,7 @@ public class Enemy4 : MonoBehaviour {
 			idouryou = transform.position - old;
 			old = transform.position;
 		
-			if(Mathf.Abs(dis.y) <= Mathf.Abs(AttackKyori) && Mathf.Abs(dis.x) <= Mathf.Abs(AttackKyori) && stop == false ){
+			if(this.Player && Mathf.Abs(dis.y) <= Mathf.Abs(AttackKyori) && Mathf.Abs(dis.x) <= Mathf.Abs(AttackKyori) && stop == false ){
 				idoustop = true;
 				ATime += Time.deltaTime;
 				if(ATime >= RATime){

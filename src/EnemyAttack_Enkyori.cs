@@ -42,7 +42,7 @@ public class EnemyAttack_Enkyori : MonoBehaviour {
 			// effect.
 			Stop = false;
 		}if(EnemySprite.sprite == AttackSprite[1] && Stop == true){
-			if(Effect2[0] == null){
+			if(Effect2[1] == null){
 				GameObject thisantei = Instantiate(Effect, Instantposi.transform.position,Instantposi.transform.rotation) as GameObject;
 				thisantei.transform.parent = transform;
 			}else{
@@ -50,7 +50,7 @@ public class EnemyAttack_Enkyori : MonoBehaviour {
 			}
 			Stop = false;
 		}if(EnemySprite.sprite == AttackSprite[2] && Stop == true){
-			if(Effect2[0] == null){
+			if(Effect2[2] == null){
 				GameObject thisantei = Instantiate(Effect, Instantposi.transform.position,Instantposi.transform.rotation) as GameObject;
 				thisantei.transform.parent = transform;
 			}else{

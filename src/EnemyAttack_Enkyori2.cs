@@ -43,7 +43,7 @@ public class EnemyAttack_Enkyori2 : MonoBehaviour
 		if(EnemySprite.sprite == AttackSprite[1] && Stop == true)
 		{
 			Debug.Log ("MISAILE");
-			if(Effect2[0] == null){
+			if(Effect2[1] == null){
 				GameObject g = Instantiate(Effect,Instantposi.transform.position,Instantposi.transform.rotation)as GameObject;
 				g.transform.parent = transform;
 			}else{
@@ -54,7 +54,7 @@ public class EnemyAttack_Enkyori2 : MonoBehaviour
 		if(EnemySprite.sprite == AttackSprite[2] && Stop == true)
 		{
 			Debug.Log ("MISAILE");
-			if(Effect2[0] == null){
+			if(Effect2[2] == null){
 				GameObject g = Instantiate(Effect,Instantposi.transform.position,Instantposi.transform.rotation)as GameObject;
 				g.transform.parent = transform;
 			}else{

@@ -47,7 +47,7 @@ public class EnemyAttack_Enkyori3 : MonoBehaviour
 		if(EnemySprite.sprite == AttackSprite[1] && Stop == true)
 		{
              i = Random.Range(0, 4);
-			if(Effect2[0] == null){
+			if(Effect2[1] == null){
 				GameObject g = Instantiate(Effect,Instantposi.transform.position,Instantposi.transform.rotation)as GameObject;
 				g.transform.parent = transform;
 			}else if(i == 3){
@@ -60,7 +60,7 @@ public class EnemyAttack_Enkyori3 : MonoBehaviour
 		if(EnemySprite.sprite == AttackSprite[2] && Stop == true)
 		{
              i = Random.Range(0, 4);
-			if(Effect2[0] == null){
+			if(Effect2[2] == null){
 				GameObject g = Instantiate(Effect,Instantposi.transform.position,Instantposi.transform.rotation)as GameObject;
 				g.transform.parent = transform;
 			}else if(i == 3){

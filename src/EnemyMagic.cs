@@ -45,10 +45,10 @@ public class EnemyMagic : MonoBehaviour {
 			Player = GameObject.Find("PLAYER") as GameObject;
 		}
 		if(on){
-		transform.position += (Vector3.Normalize(posi - transform.position)) * speed * Time.deltaTime ;
+		transform.position = Vector3.MoveTowards(transform.position, posi, speed * Time.deltaTime);
 		a = transform.position - posi;
-			// Stopping within 0.05 units on each axis keeps the fixed-size steps from overshooting
-			// and turning back around the target.
+			// MoveTowards never passes the target, so the last step lands within 0.05 units on each
+			// axis and the spell bursts there.
 			if(Mathf.Abs(a.x) <= 0.05f && Mathf.Abs(a.y) <= 0.05f){
 				B ();
 					}

@@ -23,7 +23,9 @@ public class EnemytuisekiMagic : MonoBehaviour {
 		on = true;
 	}
 	void B(){
-		Instantiate(Destroyeffect,transform.position,transform.rotation);
+		if(Destroyeffect){
+			Instantiate(Destroyeffect,transform.position,transform.rotation);
+		}
 		Destroy (gameObject);
 	}
 	void OnTriggerEnter2D(Collider2D col){

@@ -24,15 +24,15 @@ public class Itemlist : MonoBehaviour {
 	void Start () {
 		// Ids start at 1, and index 0 is never loaded. A missing key loads the given default.
 		for(int i = 1; i < Items.Length; i++){
-			Items[i] = PreviewLabs.PlayerPrefs.GetInt("ITEMS" + i,99999999);
+			Items[i] = PreviewLabs.PlayerPrefs.GetInt("ITEMS" + i,0);
 		}
 		for(int i = 1; i < Weapons.Length; i++){
-			Weapons[i] = PreviewLabs.PlayerPrefs.GetInt("WEAPONS" + i,99999999);
+			Weapons[i] = PreviewLabs.PlayerPrefs.GetInt("WEAPONS" + i,0);
 		}
 		for(int i = 1; i < Magics.Length; i++){
-			Magics[i] = PreviewLabs.PlayerPrefs.GetInt("MAGICS" + i,99999999);
+			Magics[i] = PreviewLabs.PlayerPrefs.GetInt("MAGICS" + i,0);
 		}
-		GOLD = PreviewLabs.PlayerPrefs.GetInt("GOLDS",99999999);
+		GOLD = PreviewLabs.PlayerPrefs.GetInt("GOLDS",0);
 	}
 	
 	public void GetItem(int i){

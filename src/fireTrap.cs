@@ -22,9 +22,12 @@ public class fireTrap : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// on is a one-shot start request; clearing it stops play being called every frame.
+		// on is a one-shot start request; clearing it stops play being called every frame, and a
+		// cycle already running (play or stop pending) keeps its own timing.
 		if(on==true){
-			play ();
+			if(!IsInvoking()){
+				play ();
+			}
 			on=false;
 		}
 		if(on2==true){

@@ -145,6 +145,7 @@ public class EnemyTests : SceneTest
         var enemy = Lay.Enemy<Enemy2>();
         enemy.notnull = enemy.subAttack = enemy.FLAGOn = true;
         var shots = enemy.EAttack2 = Spawner<EnemyAttack_Enkyori>(enemy);
+        shots.Effect2[0] = new GameObject("Left");
         var target = Lay.Obj("PLAYER", 3, 0);
         Host.Frame();
         enemy.SendMessage("SearchOn", target);
@@ -224,6 +225,11 @@ public class EnemyTests : SceneTest
         enemy.SendMessage("DAMAGE_KIZETU", 10);
         enemy.SendMessage("M_DAMAGE", 10);
         Assert.Equal(95, enemy.EnemyLife);
+        enemy.AttackKyori = 2;
+        enemy.audi.Played.Clear();
+        target.transform.At(1.5f, 0);
+        Host.Run(2.5f);
+        Assert.Empty(enemy.audi.Played);
     }
 
     [Fact]
@@ -343,7 +349,7 @@ public class EnemyTests : SceneTest
     public void MagicFliesToWhereThePlayerStoodAndBurstsThereOrOnAHit()
     {
         var status = Lay.Target();
-        System.Action<EnemyMagic> magic = m => { m.time = 0.5f; m.speed = 4; m.damage = -3; m.Destroyeffect = new GameObject("Burst"); };
+        System.Action<EnemyMagic> magic = m => { m.time = 0.5f; m.speed = 9.6f; m.damage = -3; m.Destroyeffect = new GameObject("Burst"); };
         var miss = Shot(2, 0, magic);
         Host.Run(0.45f);
         Assert.Equal(2f, miss.transform.position.x);
@@ -359,10 +365,11 @@ public class EnemyTests : SceneTest
         Assert.Equal(17, PlayerStatus.HP);
 
         var homing = Shot<EnemytuisekiMagic>(0, 8, m => { m.hassyatime = 0.2f; m.DestroyTime = 1; m.speed = 1; m.Destroyeffect = new GameObject("Poof"); });
+        var plain = Shot<EnemytuisekiMagic>(0, 9, m => m.DestroyTime = 1);
         Host.Run(0.5f);
         Assert.Equal(7.7f, homing.transform.position.y, 1);
         Host.Run(0.55f);
-        Assert.True(homing == null);
+        Assert.True(homing == null && plain == null);
         Assert.NotNull(Lay.Clone("Poof"));
     }
 
@@ -475,6 +482,9 @@ public class EnemyTests : SceneTest
         Host.Run(0.6f);
         Assert.False(fire.effect.isPlaying || fire.audi.isPlaying);
         int hp = PlayerStatus.HP;
+        sensor.At(0, 3);
+        Host.Frame();
+        sensor.At(0, 0);
         Host.Run(0.8f);
         Assert.Equal(hp, PlayerStatus.HP);
         Host.Run(0.5f);

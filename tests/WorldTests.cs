@@ -156,7 +156,7 @@ public class WorldTests : SceneTest
         Assert.True(sword && Player.AttackStop);
         Host.Run(0.1f);
         Assert.True(sword == null && !Player.AttackStop);
-        Assert.Equal(100000000, items.Weapons[12]);
+        Assert.Equal(1, items.Weapons[12]);
         Assert.Equal("thing12を手に入れた", items.MessageText.GetComponent<Text>().text);
         Host.Run(1.35f);
         Assert.Null(loaded);
@@ -244,7 +244,7 @@ public class WorldTests : SceneTest
         var items = Lay.Items(player);
         var gold = Lay.Add<Gold>("Gold", g => g.GoldText = g.AddComponent<Text>());
         Host.Frame();
-        Assert.Equal((3, 99999999, 99999999, 50), (items.Items[2], items.Items[1], items.Magics[1], Itemlist.GOLD));
+        Assert.Equal((3, 0, 0, 50), (items.Items[2], items.Items[1], items.Magics[1], Itemlist.GOLD));
         Assert.Equal("50G", gold.GoldText.text);
         var message = items.MessageText.GetComponent<Text>();
         items.GetItem(2);
@@ -320,6 +320,7 @@ public class WorldTests : SceneTest
     public void WarpItemGoesToTheSavedPlaceAndLevel()
     {
         Application.loadedLevelName = "forest";
+        Prefs.SetInt("ITEMS6", 1);
         var player = Lay.Player();
         var status = Lay.Status(player);
         var items = Lay.Items(player);
@@ -334,7 +335,7 @@ public class WorldTests : SceneTest
         menu.Click(6);
         Assert.Equal(("item6", "effect6"), (menu.Itemnametext.text, menu.kouka.text));
         menu.UseItem();
-        Assert.Equal(99999998, items.Items[6]);
+        Assert.Equal(0, items.Items[6]);
         Assert.False(items.PlayerCol.enabled);
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(new[] { "warp" }, Lay.Heard(menu.audi));
@@ -353,12 +354,13 @@ public class WorldTests : SceneTest
         var status = Lay.Status(player);
         var items = Lay.Items(player);
         var menu = Menu(player, items);
+        Prefs.SetInt("ITEMS1", 1);
         PlayerStatus.HP = PlayerStatus.MP = 1;
         Host.Frame();
         Lay.Seed(() => R.Range(15, 21) == 17);
         menu.Click(1);
         menu.UseItem();
-        Assert.Equal((18, "17", 99999998), (PlayerStatus.HP, Lay.Popped("HPText"), items.Items[1]));
+        Assert.Equal((18, "17", 0), (PlayerStatus.HP, Lay.Popped("HPText"), items.Items[1]));
         Lay.Seed(() => R.Range(15, 21) == 16);
         menu.Click(4);
         menu.UseItem();
@@ -381,7 +383,7 @@ public class WorldTests : SceneTest
         menu.Click(9);
         menu.UseItem();
         Assert.Equal("not", Lay.Heard(menu.audi).Last());
-        Assert.Equal(99999999, items.Items[9]);
+        Assert.Equal(0, items.Items[9]);
         Host.Frame();
         Assert.Equal((20, 30), (PlayerStatus.HP, PlayerStatus.MP));
     }
@@ -400,11 +402,10 @@ public class WorldTests : SceneTest
         Assert.Equal(2, PlayerStatus.SoubiMagic);
 
         Prefs.SetInt("MAGICS1", 1);
-        Prefs.SetInt("MAGICS2", 0);
         var items = Lay.Items(Lay.Player());
         var window = Lay.Add<Magicwindow>("MagicWindow", w => { w.script = items; w.magicpanels = Enumerable.Range(0, 5).Select(i => Lay.Obj("Panel" + i)).ToArray(); });
         Host.Frame();
-        Assert.Equal(new[] { true, true, false, true, true }, window.magicpanels.Select(p => p.activeSelf));
+        Assert.Equal(new[] { true, true, false, false, false }, window.magicpanels.Select(p => p.activeSelf));
     }
 
     [Fact]
@@ -442,7 +443,7 @@ public class WorldTests : SceneTest
         Step(T(2, TouchPhase.Stationary, 10), T(3, TouchPhase.Began, 20));
         Assert.Equal(0.5f, Step(T(2, TouchPhase.Moved, 10, 0.5f)));
         Assert.Equal(0.5f, Step(T(2, TouchPhase.Stationary, 10), T(3, TouchPhase.Moved, 20, -0.7f)));
-        Assert.Equal(0, Step(T(2, TouchPhase.Ended, 10)));
+        Assert.Equal(0, Step(T(2, TouchPhase.Canceled, 10)));
 
         Input.mousePosition = new Vector3(10, 0, 0);
         Input.SetMouseButton(0, true);

@@ -56,9 +56,9 @@ namespace CnControls
                     return;
                 }
 
-                // A release is accepted anywhere on screen, as long as the finger is the one that
-                // pressed.
-                if (touch.phase == TouchPhase.Ended && touch.fingerId == LastFingerId)
+                // A release, or a cancelled touch, is accepted anywhere on screen, as long as the
+                // finger is the one that pressed.
+                if ((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) && touch.fingerId == LastFingerId)
                 {
                     _linkedTouchpad.OnPointerUp(PointerEventDataCache);
                     LastFingerId = -1;

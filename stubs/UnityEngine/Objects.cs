@@ -182,6 +182,9 @@ namespace UnityEngine
         /// <summary>Calls the method after that many seconds of scaled time.</summary>
         public void Invoke(string methodName, float time) => Host.invokes.Add((this, methodName, Host.now + time));
 
+        /// <summary>Whether any Invoke of this behaviour is still pending.</summary>
+        public bool IsInvoking() => Host.invokes.Any(i => i.behaviour == this);
+
         /// <summary>Runs the method up to its first yield now, and the rest in later frames.</summary>
         public void StartCoroutine(string methodName) => Host.StartRoutine(this, (IEnumerator)Host.Call(this, methodName, null));
     }
