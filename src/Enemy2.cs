@@ -378,6 +378,4 @@ public class Enemy2 : MonoBehaviour {
             Player = null;
         }
     }
-    public Enemy2() {
-    }
 }
