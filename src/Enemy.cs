@@ -2,9 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Wandering and chasing enemy. Damage arrives through DAMAGE, M_DAMAGE, DAMAGE_KIZETU and DOKU,
-/// which nothing in this class calls, so they are presumably reached by name through SendMessage;
-/// renaming them breaks that link.
+/// Wandering and chasing enemy. Damage arrives by name through SendMessage, as DAMAGE, M_DAMAGE,
+/// DAMAGE_KIZETU and DOKU.
 /// </summary>
 public class Enemy : MonoBehaviour {
 
@@ -412,7 +411,5 @@ public class Enemy : MonoBehaviour {
         {
             Player = null;
         }
-    }
-    public Enemy() {
     }
 }
