@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Works like the two-direction spawner above, but each attack may spawn the Effect3 projectile
+/// Works like EnemyAttack_Enkyori2, but each attack may spawn the Effect3 projectile
 /// instead of Effect2.
 /// </summary>
 public class EnemyAttack_Enkyori3 : MonoBehaviour

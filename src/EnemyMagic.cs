@@ -42,7 +42,7 @@ public class EnemyMagic : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(Player == null){
-			Player = GameObject.Find("PLAYER") as GameObject;
+			Player = GameObject.Find("PLAYER");
 		}
 		if(on){
 		transform.position = Vector3.MoveTowards(transform.position, posi, speed * Time.deltaTime);

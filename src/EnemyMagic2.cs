@@ -57,7 +57,7 @@ public class EnemyMagic2 : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(Player == null){
-			Player = GameObject.Find("PLAYER") as GameObject;
+			Player = GameObject.Find("PLAYER");
 		}
 		if(on){
 			transform.position += transform.forward * speed * Time.deltaTime;

@@ -47,7 +47,7 @@ public class EnemytuisekiMagic : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(Player == null){
-			Player = GameObject.Find("PLAYER") as GameObject;
+			Player = GameObject.Find("PLAYER");
 		}
 		if(on){
 			// The target is refreshed every frame, so the spell follows a moving player.
